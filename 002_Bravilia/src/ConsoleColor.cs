@@ -75,7 +75,7 @@ namespace Bravilia
             
                 // then try to get the attribute/color
                  attributes =
-                    (Color)Enum.Parse(typeof(Color), @args[startPosition], true);
+                    (Color)Enum.Parse(typeof(Color), args[startPosition], true);
 
                 // if specified, bitwise-OR the "bright" attribute into the attributes value
                 if (startPosition == 1)
@@ -133,8 +133,7 @@ namespace Bravilia
             Console.WriteLine(" Possible values for COLOR:");
             // Help lists the enum names, so a new Color member shows up here without further
             // changes.
-            string[] text = Enum.GetNames(typeof(Color));
-            foreach (string item in text)
+            foreach (string item in Enum.GetNames(typeof(Color)))
             {
                 Console.WriteLine("   " + item);
             }
